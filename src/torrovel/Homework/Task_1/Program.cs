@@ -26,10 +26,13 @@ namespace ConsoleApplication2
 
             
             Console.Title = "Guess!!!";
-            Console.WindowWidth = 50;
-            Console.WindowHeight = 40;
-            Console.BufferWidth = 50;
-            Console.BufferHeight = 40;
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+            {
+                Console.WindowWidth = 50;
+                Console.WindowHeight = 40;
+                Console.BufferWidth = 50;
+                Console.BufferHeight = 40;
+            }
 
             while (play == 'y')
             {
