@@ -1,157 +1,104 @@
 using System;
 using System.Diagnostics;
-using System.Text;
-using System.Threading;
 using Xunit;
 
 namespace ConsoleApplication2
 {
-    // Plays the built Task_1.exe under mono in a terminal made by script, as a user would
-    class Game : IDisposable
+    // Each test plays the built Task_1.exe under mono in a terminal made by script, as a user would
+    public class GameTests : IDisposable
     {
-        Process process;
-        StringBuilder output = new StringBuilder();
-        int position = 0;
+        Process game;
+        string output = "";
 
-        public Game()
+        public GameTests()
         {
             string exe = AppContext.BaseDirectory.Replace("Task_1.Tests", "Task_1").Replace("net10.0", "net48") + "Task_1.exe";
-            ProcessStartInfo info = new ProcessStartInfo("script", "-qfec \"mono '" + exe + "'\" /dev/null");
+            ProcessStartInfo info = new ProcessStartInfo("timeout", "30 script -qfec \"mono '" + exe + "'\" /dev/null");
             info.RedirectStandardInput = true;
             info.RedirectStandardOutput = true;
-            info.StandardOutputEncoding = Encoding.UTF8;
             info.Environment["LANG"] = "C.UTF-8";
             info.Environment["TERM"] = "xterm";
-            process = Process.Start(info);
-            new Thread(Read).Start();
-        }
-
-        void Read()
-        {
-            char[] buffer = new char[256];
-            int n;
-            while ((n = process.StandardOutput.Read(buffer, 0, buffer.Length)) > 0)
-            {
-                lock (output)
-                {
-                    output.Append(buffer, 0, n);
-                }
-            }
-        }
-
-        // Waits for one of the texts after what was read before, and returns it
-        public string Next(params string[] texts)
-        {
-            for (int wait = 0; wait < 200; wait++)
-            {
-                lock (output)
-                {
-                    foreach (string text in texts)
-                    {
-                        int at = output.ToString().IndexOf(text, position);
-                        if (at >= 0)
-                        {
-                            position = at + text.Length;
-                            return text;
-                        }
-                    }
-                }
-                Thread.Sleep(50);
-            }
-            throw new TimeoutException("No " + string.Join(" or ", texts) + " in:\n" + output);
-        }
-
-        public void Send(string keys)
-        {
-            process.StandardInput.Write(keys);
-            process.StandardInput.Flush();
-        }
-
-        public int ExitCode()
-        {
-            Assert.True(process.WaitForExit(10000));
-            return process.ExitCode;
+            game = Process.Start(info);
         }
 
         public void Dispose()
         {
-            if (!process.HasExited)
-                process.Kill(true);
+            game.Kill(true);
         }
-    }
 
-    public class GameTests
-    {
+        // Reads what the game writes until it ends with one of the texts, and returns that text
+        string Next(params string[] texts)
+        {
+            while (true)
+            {
+                foreach (string text in texts)
+                    if (output.EndsWith(text))
+                        return text;
+                int c = game.StandardOutput.Read();
+                Assert.True(c >= 0, "No " + texts[0] + " in:\n" + output);
+                output += (char)c;
+            }
+        }
+
+        void Answer(string prompt, string keys)
+        {
+            Next(prompt);
+            game.StandardInput.Write(keys);
+            game.StandardInput.Flush();
+        }
+
         [Fact]
         public void LoseAndQuit()
         {
-            using (Game game = new Game())
+            Answer("Введите уровень сложности", "10\r");
+            Next("Дано 3 попытки.");
+            string[] guesses = { "0", "11", "0" };
+            for (int i = 0; i < 3; i++)
             {
-                game.Next("Введите уровень сложности");
-                game.Send("10\r");
-                game.Next("Дано 3 попытки.");
-                for (int i = 1; i <= 3; i++)
-                {
-                    game.Next(i + " попытка: ");
-                    game.Send("0\r");
-                    Assert.Equal("Меньше!", game.Next("Меньше!", "Больше!", "Ты победил!!!"));
-                }
-                game.Next("Ты проиграл!!!");
-                game.Next("Сыграете еще разок?");
-                game.Send("n");
-                Assert.Equal(0, game.ExitCode());
+                Answer(i + 1 + " попытка: ", guesses[i] + "\r");
+                Assert.Equal(guesses[i] == "0" ? "Меньше!" : "Больше!", Next("Меньше!", "Больше!", "Ты победил!!!"));
             }
+            Next("Ты проиграл!!!");
+            Answer("Сыграете еще разок?", "n");
+            game.WaitForExit();
+            Assert.Equal(0, game.ExitCode);
         }
 
         [Fact]
         public void WinAndPlayAgain()
         {
-            using (Game game = new Game())
+            string result = "";
+            for (int round = 0; round < 5 && result != "Ты победил!!!"; round++)
             {
-                string result = "";
-                for (int round = 0; round < 5 && result != "Ты победил!!!"; round++)
+                Answer("Введите уровень сложности", "16\r");
+                Next("Дано 4 попытки.");
+                int low = 1, high = 16;
+                for (int i = 0; i < 4 && result != "Ты победил!!!"; i++)
                 {
-                    game.Next("Введите уровень сложности");
-                    game.Send("16\r");
-                    game.Next("Дано 4 попытки.");
-                    int low = 1, high = 16;
-                    for (int i = 0; i < 4 && result != "Ты победил!!!"; i++)
-                    {
-                        int guess = (low + high) / 2;
-                        game.Next("попытка: ");
-                        game.Send(guess + "\r");
-                        result = game.Next("Меньше!", "Больше!", "Ты победил!!!");
-                        if (result == "Меньше!")
-                            low = guess + 1;
-                        if (result == "Больше!")
-                            high = guess - 1;
-                    }
-                    game.Next("Сыграете еще разок?");
-                    game.Send("y");
+                    int guess = (low + high) / 2;
+                    Answer("попытка: ", guess + "\r");
+                    result = Next("Меньше!", "Больше!", "Ты победил!!!");
+                    if (result == "Меньше!")
+                        low = guess + 1;
+                    if (result == "Больше!")
+                        high = guess - 1;
                 }
-                Assert.Equal("Ты победил!!!", result);
-                game.Next("Введите уровень сложности");
+                Answer("Сыграете еще разок?", "y");
             }
+            Assert.Equal("Ты победил!!!", result);
+            Next("Введите уровень сложности");
         }
 
         [Fact]
         public void GiveUp()
         {
-            using (Game game = new Game())
-            {
-                game.Next("Введите уровень сложности");
-                game.Send("100\r");
-                game.Next("Дано 6 попыток.");
-                game.Next("1 попытка: ");
-                game.Send("\r");
-                game.Next("Сдаетесь?");
-                game.Send("n");
-                game.Next("1 попытка: ");
-                game.Send("\r");
-                game.Next("Сдаетесь?");
-                game.Send("y");
-                Assert.Equal("Сыграете еще разок?", game.Next("Ты проиграл!!!", "Сыграете еще разок?"));
-            }
+            Answer("Введите уровень сложности", "100\r");
+            Next("Дано 6 попыток.");
+            Answer("1 попытка: ", "\r");
+            Answer("Сдаетесь?", "n");
+            Answer("1 попытка: ", "\r");
+            Answer("Сдаетесь?", "y");
+            Assert.Equal("Сыграете еще разок?", Next("Ты проиграл!!!", "Сыграете еще разок?"));
         }
     }
 }
